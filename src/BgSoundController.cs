@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class BgSoundController : MonoBehaviour {
+
+	private static BgSoundController instance = null;
+	
+	public static BgSoundController Instance
+	{
+		get
+		{
+			return instance;
+		}
+	}
+	
+	void Awake()
+	{
+		if(instance != null && instance != this)
+		{
+			GameObject.Destroy(gameObject);
+			return;
+		}
+		else
+		{
+			instance = this;                          
+		}
+		
+		GameObject.DontDestroyOnLoad(gameObject);
+	}
+
+}
