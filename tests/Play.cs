@@ -1,0 +1,28 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// A new run of the game on the engine stand-in, with the example's scenes.
+static class Play
+{
+    public static void Scene(string name)
+    {
+        Host.Reset();
+        Host.echo = false;
+        typeof(GameConstants).TypeInitializer.Invoke(null, null);
+        Host.sceneBuilder = Scenes.Build;
+        Host.LoadScene(name);
+        Host.Run(0.1f);
+    }
+
+    public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    public static GameObject Shot(string tag, GameObject target)
+    {
+        var shot = new GameObject(tag) { tag = tag };
+        shot.AddComponent<Bullet>().explosion = new GameObject("Explosion");
+        shot.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
+        return shot;
+    }
+}
