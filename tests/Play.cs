@@ -10,7 +10,10 @@ static class Play
     {
         Host.Reset();
         Host.echo = false;
-        typeof(GameConstants).TypeInitializer.Invoke(null, null);
+        GameConstants.activeLevel = GameConstants.activeCharacter = GameConstants.toggleAdCheck = 1;
+        GameConstants.rateUsCount = GameConstants.enemyDeadCount = 0;
+        GameConstants.isLevelFail = GameConstants.isLevelComplete = GameConstants.firstObjectiveCleared = false;
+        GameConstants.grenadeCheck = GameConstants.isShooting = GameConstants.isRocket = GameConstants.pauseCheck = false;
         Host.sceneBuilder = Scenes.Build;
         Host.LoadScene(name);
         Host.Run(0.1f);
