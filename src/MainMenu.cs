@@ -142,8 +142,8 @@ public class MainMenu : MonoBehaviour {
 
             case "calvavex.xdr.unlockselection":
                     PlayerPrefs.SetInt(GameConstants.car1,1);
-                    PlayerPrefs.SetInt(GameConstants.car2,2);
-                    PlayerPrefs.SetInt(GameConstants.car3,2);
+                    PlayerPrefs.SetInt(GameConstants.car2,1);
+                    PlayerPrefs.SetInt(GameConstants.car3,1);
                     PlayerPrefs.Save();
                     Debug.Log("unlock Slection Complete: ");
                     Analytics.LogEvent("InAppPurchase","UnlockSelection",1.0f);
