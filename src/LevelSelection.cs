@@ -26,6 +26,7 @@ public class LevelSelection : MonoBehaviour {
     // Use this for initialization
     void Start () {
         checkLevelsAreLocked();
+        checkCompleteLevel();
         Time.timeScale=1;
         Screen.orientation=ScreenOrientation.Landscape;
         Analytics.LogScreen("LevelSelection");
