@@ -656,7 +656,7 @@ public class GamePlayManager : MonoBehaviour
     {
         if (!adCheck)
         {
-            Analytics.LogLevelComplete(GameConstants.activeLevel-1);
+            Analytics.LogLevelComplete(GameConstants.activeLevel);
             levelCompletePanel.SetActive(true);
             GameConstants.isLevelComplete = true;
             nextLevel();
