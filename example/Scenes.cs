@@ -141,6 +141,7 @@ public static class Scenes
             car.AddComponent<Rigidbody>();
             car.AddComponent<Collider>();
             car.AddComponent<RCC_CarControllerV3>();
+            car.AddComponent<Animator>();
             car.AddComponent<PlayerHealth>().gpm = gpm;
         }
         lm.enemyCars = Many("EnemyCar", 2, true, lm.levels[0]);
