@@ -6,7 +6,8 @@ using Xunit;
 // A new run of the game on the engine stand-in, with the example's scenes.
 static class Play
 {
-    public static void Scene(string name)
+    // Resets everything, sets what `before` sets, then loads the scene and runs its first frames.
+    public static void Scene(string name, System.Action before = null)
     {
         Host.Reset();
         Host.echo = false;
@@ -14,6 +15,7 @@ static class Play
         GameConstants.rateUsCount = GameConstants.enemyDeadCount = 0;
         GameConstants.isLevelFail = GameConstants.isLevelComplete = GameConstants.firstObjectiveCleared = false;
         GameConstants.grenadeCheck = GameConstants.isShooting = GameConstants.isRocket = GameConstants.pauseCheck = false;
+        before?.Invoke();
         Host.sceneBuilder = Scenes.Build;
         Host.LoadScene(name);
         Host.Run(0.1f);
