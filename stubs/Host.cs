@@ -51,13 +51,14 @@ namespace UnityEngine
 
         // One frame of `seconds` real time: time moves on (scaled by Time.timeScale), scripts of active objects
         // wake and start, FixedUpdate and Update run, due Invoke calls and coroutines go on, due Destroy calls
-        // and a scene load asked for in the frame take effect.
+        // and a scene load asked for in the frame take effect. "Due" allows for the float sums of frame times.
         public static void Step(float seconds = 0.02f)
         {
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             Time.timeAsDouble += Time.deltaTime;
             Time.realtimeSinceStartup += seconds;
+            double now = Time.timeAsDouble + 1e-5;
             foreach (MonoBehaviour b in Running())
                 if (!b.awoken && b.alive && b.gameObject.activeInHierarchy)
                 {
@@ -74,7 +75,7 @@ namespace UnityEngine
             foreach (string message in new[] { "FixedUpdate", "Update" })
                 foreach (MonoBehaviour b in Running())
                     if (b.started && b.alive && b.isActiveAndEnabled) b.Message(message);
-            foreach (var call in invokes.Where(c => c.due <= Time.timeAsDouble).OrderBy(c => c.due).ToList())
+            foreach (var call in invokes.Where(c => c.due <= now).OrderBy(c => c.due).ToList())
             {
                 invokes.Remove(call);
                 if (call.owner.alive) call.owner.Message(call.method);
@@ -82,9 +83,9 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
             {
                 if (!r.owner.alive || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
-                else if (r.frame < frame && r.due <= Time.timeAsDouble) Resume(r.owner, r.body, r);
+                else if (r.frame < frame && r.due <= now) Resume(r.owner, r.body, r);
             }
-            foreach (var d in destroys.Where(d => d.due <= Time.timeAsDouble).ToList())
+            foreach (var d in destroys.Where(d => d.due <= now).ToList())
             {
                 destroys.Remove(d);
                 Kill(d.target);
