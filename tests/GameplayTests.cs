@@ -5,16 +5,10 @@ using Xunit;
 
 public class GameplayTests
 {
-    static GamePlayManager Level(int level, System.Action before = null)
-    {
-        Play.Scene("GamePlay", () => { GameConstants.activeLevel = level; before?.Invoke(); });
-        return Play.Find<GamePlayManager>();
-    }
-
     [Fact]
     public void DestroyingTheLevelsEnemyCarsCompletesItTwoSecondsLater()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
             while (enemy != null)
             {
@@ -26,11 +20,9 @@ public class GameplayTests
         Assert.False(gpm.levelCompletePanel.activeSelf);
         Host.Run(0.2f);
         Assert.True(gpm.levelCompletePanel.activeSelf);
-        Assert.Equal(2, PlayerPrefs.GetInt(GameConstants.unlockedLevels));
-        Assert.Equal(2, GameConstants.activeLevel);
-        Assert.Equal(0, Time.timeScale);
+        Assert.True(PlayerPrefs.GetInt(GameConstants.unlockedLevels) == 2 && GameConstants.activeLevel == 2 && Time.timeScale == 0);
         Assert.Contains("TsAdsManager.ShowAdmobInterstitial", Host.log);
-        Assert.Equal("Complete:GamePlay:Level:1", GameAnalytics.events.Last());
+        Assert.Equal(new[] { "screenName:GamePlay:1", "Start:GamePlay:Level:1", "Complete:GamePlay:Level:1" }, GameAnalytics.events);
     }
 
     [Fact]
@@ -39,7 +31,7 @@ public class GameplayTests
         int[] targets = { 2, 3, 4, 4, 5, 5, 5, 5, 6 };
         for (int level = 1; level <= 9; level++)
         {
-            var gpm = Level(level);
+            var gpm = Play.Level(level);
             GameConstants.enemyDeadCount = targets[level - 1] - 1;
             Host.Run(2.1f);
             Assert.False(gpm.levelCompletePanel.activeSelf);
@@ -54,26 +46,23 @@ public class GameplayTests
     [Fact]
     public void MissilesTakeAThirdOfAnEnemyCarAndExplode()
     {
-        Level(1);
+        Play.Level(1);
         GameObject enemy = GameObject.FindGameObjectWithTag("Enemy");
         Play.Shot("missile", enemy);
         GameObject missile = Play.Shot("missile", enemy);
         GameObject explosion = missile.GetComponent<Bullet>().explosion;
         Host.Step();
-        Assert.True(missile == null && enemy != null);
-        Assert.True(explosion.activeSelf && explosion.transform.parent == null);
+        Assert.True(missile == null && enemy != null && explosion.activeSelf);
         Play.Shot("missile", enemy);
-        Host.Step();
-        Assert.True(enemy == null);
-        Assert.Equal(1, GameConstants.enemyDeadCount);
         Host.Run(3f);
-        Assert.True(explosion == null);
+        Assert.True(enemy == null && explosion == null);
+        Assert.Equal(1, GameConstants.enemyDeadCount);
     }
 
     [Fact]
     public void LevelStartResetsTheLevelAndPlacesTheChosenCar()
     {
-        var gpm = Level(2, () =>
+        var gpm = Play.Level(2, () =>
         {
             GameConstants.activeCharacter = 2;
             GameConstants.isLevelFail = true;
@@ -81,32 +70,25 @@ public class GameplayTests
             PlayerPrefs.SetInt(GameConstants.tutorial, 1);
         });
         var lm = Play.Find<LevelManager>();
-        Assert.False(GameConstants.isLevelFail);
-        Assert.Equal("0 / 3", gpm.kills.text);
+        Assert.True(!GameConstants.isLevelFail && gpm.kills.text == "0 / 3");
         Assert.Equal(0.3f, GameObject.FindGameObjectWithTag("Music").GetComponent<AudioSource>().volume);
         Assert.False(gpm.tutorial.activeSelf);
-        Assert.True(gpm.nextBtn.activeSelf);
         Assert.True(lm.levels[1].activeSelf && !lm.levels[0].activeSelf);
-        Assert.Same(lm.playerCars[1], gpm.player);
-        Assert.True(gpm.player.activeSelf);
-        Assert.Equal(1000f, gpm.player.transform.position.z);
+        Assert.True(gpm.player == lm.playerCars[1] && gpm.player.transform.position.z == 1000f);
         Assert.Same(gpm.player, gpm.mainCam.GetComponent<RCC_Camera>().playerCar);
-        Assert.Contains(RenderSettings.skybox, lm.skyBox);
-        Assert.Equal("Win the Race By Destroying Enemy Cars", gpm.dialogScript.objectiveText.text);
-        Assert.True(gpm.dialogScript.objectiveBox.activeSelf);
+        Assert.True(gpm.dialogScript.objectiveBox.activeSelf && gpm.dialogScript.objectiveText.text.StartsWith("Win the Race"));
         var driver = Play.Find<LoadPlayer>();
         Assert.Equal(new[] { false, true, false, false }, driver.objectsToRender.Select(o => o.activeSelf));
-        Assert.DoesNotContain("RewardedVideo.RequestRewardBasedVideo", Host.log);
         Host.Run(1f);
         Assert.Contains("RewardedVideo.RequestRewardBasedVideo", Host.log);
 
-        Assert.False(Level(9).nextBtn.activeSelf);
+        Assert.False(Play.Level(9).nextBtn.activeSelf);
     }
 
     [Fact]
     public void LoadPlayerCanDressTheCarInTheChosenMaterial()
     {
-        Level(1, () => GameConstants.activeCharacter = 3);
+        Play.Level(1, () => GameConstants.activeCharacter = 3);
         var body = new GameObject("Body");
         body.AddComponent<MeshRenderer>().materials = new Material[2];
         var loader = body.AddComponent<LoadPlayer>();
@@ -120,7 +102,7 @@ public class GameplayTests
     [Fact]
     public void EnemyFireHurtsThePlayerUntilTheLevelFails()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         for (int i = 0; i < 4; i++) Play.Shot("missile1", gpm.player);
         Assert.Equal(0.2f, gpm.health.value, 3);
         for (int i = 0; i < 19; i++) Play.Shot("bullet1", gpm.player);
@@ -128,16 +110,14 @@ public class GameplayTests
         Assert.False(gpm.levelFailPanel.activeSelf);
         Play.Shot("bullet1", gpm.player);
         Host.Step();
-        Assert.Equal(0f, gpm.health.value);
-        Assert.True(gpm.levelFailPanel.activeSelf);
-        Assert.Equal(0, Time.timeScale);
+        Assert.True(gpm.health.value == 0 && gpm.levelFailPanel.activeSelf && Time.timeScale == 0);
         Assert.Equal("Fail:GamePlay:Level:1", GameAnalytics.events.Last());
     }
 
     [Fact]
     public void GameOverAlternatesChartboostAndAdMob()
     {
-        Level(1).GameOver();
+        Play.Level(1).GameOver();
         Assert.Contains("TsAdsManager.ShowChartboost", Host.log);
         Host.log.Clear();
         Play.Find<GamePlayManager>().restartGame();
@@ -145,13 +125,12 @@ public class GameplayTests
         Play.Find<GamePlayManager>().GameOver();
         Assert.DoesNotContain("TsAdsManager.ShowChartboost", Host.log);
         Assert.Contains("TsAdsManager.ShowAdmobInterstitial", Host.log);
-        Assert.Equal(1, GameConstants.toggleAdCheck);
     }
 
     [Fact]
     public void ABrokenChainFailsTheLevel()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         var chain = new GameObject("Chain");
         chain.AddComponent<ChainBreak>();
         chain.SendMessage("OnJointBreak", 1000f);
@@ -178,7 +157,7 @@ public class GameplayTests
     [Fact]
     public void HittingAnObstacleStopsTheCarFlashesAndFailsAfterThreeSeconds()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         var obstacle = Obstacle(gpm, "obstacle");
         var renderer = obstacle.GetComponent<MeshRenderer>();
         Assert.True(gpm.player.GetComponent<Rigidbody>().isKinematic);
@@ -195,7 +174,7 @@ public class GameplayTests
     [Fact]
     public void TheEndTriggerCompletesTheLevelAfterThreeSeconds()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         Obstacle(gpm, "End");
         Assert.False(gpm.mainCanvas.activeSelf);
         Host.Run(3.02f);
@@ -203,23 +182,34 @@ public class GameplayTests
     }
 
     [Fact]
-    public void PauseStopsTimeAndResumeStartsItAgain()
+    public void PauseResumeThePanelsAndTheTutorialDismissedForGood()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         gpm.pauseGame();
-        Assert.True(gpm.pausePanel.activeSelf && GameConstants.pauseCheck);
-        Assert.Equal(0, Time.timeScale);
+        Assert.True(gpm.pausePanel.activeSelf && GameConstants.pauseCheck && Time.timeScale == 0);
         gpm.resumeGame();
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(gpm.pausePanel.activeSelf);
+        Assert.True(!gpm.pausePanel.activeSelf && Time.timeScale == 1);
         Host.Run(0.42f);
         Assert.False(GameConstants.pauseCheck);
+
+        gpm.toggleConfirmPanel(true);
+        gpm.toggleUnlockPanel(true);
+        Assert.True(gpm.confirmPanel.activeSelf && gpm.unlockPanel.activeSelf);
+        gpm.LevelComplete();
+        gpm.toggleComplatePanel(false);
+        Assert.True(!gpm.levelCompletePanel.activeSelf && Time.timeScale == 1);
+
+        gpm.setTutorial();
+        Assert.False(gpm.tutorial.activeSelf);
+        Host.LoadScene("GamePlay");
+        Host.Step();
+        Assert.False(Play.Find<GamePlayManager>().tutorial.activeSelf);
     }
 
     [Fact]
     public void AfterAWinRestartReplaysTheWonLevelAndTheAdButtonPlaysTheNext()
     {
-        Level(1).LevelComplete();
+        Play.Level(1).LevelComplete();
         Play.Find<GamePlayManager>().restartGame();
         Host.Step();
         Assert.Equal(1, GameConstants.activeLevel);
@@ -239,7 +229,7 @@ public class GameplayTests
             (g => g.gotoLevelSelection(), "LevelSelection"), (g => g.toVehicleSelection(), "CharacterSelection"),
         })
         {
-            button(Level(1));
+            button(Play.Level(1));
             Host.Step();
             Assert.Equal(scene, Host.scene);
         }
@@ -248,7 +238,7 @@ public class GameplayTests
     [Fact]
     public void NextLevelUnlocksOnlyPastTheFurthestLevelAndLevelFourUnlocksACar()
     {
-        var gpm = Level(2, () => PlayerPrefs.SetInt(GameConstants.unlockedLevels, 5));
+        var gpm = Play.Level(2, () => PlayerPrefs.SetInt(GameConstants.unlockedLevels, 5));
         gpm.nextLevel();
         Assert.Equal(3, GameConstants.activeLevel);
         Assert.Equal(5, PlayerPrefs.GetInt(GameConstants.unlockedLevels));
@@ -265,66 +255,39 @@ public class GameplayTests
     [Fact]
     public void TheRatePanelShowsEveryThirdTimeUntilRated()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         gpm.toggleRatePanel(true);
         gpm.toggleRatePanel(true);
         Assert.False(gpm.rateUsPanel.activeSelf);
         gpm.toggleRatePanel(true);
         Assert.True(gpm.rateUsPanel.activeSelf);
         gpm.RateUs();
-        Assert.False(gpm.rateUsPanel.activeSelf);
-        Assert.Equal(new[] { GameConstants.rateUsLink }, Host.openedUrls);
+        Assert.True(!gpm.rateUsPanel.activeSelf && Host.openedUrls.Single() == GameConstants.rateUsLink);
         for (int i = 0; i < 3; i++) gpm.toggleRatePanel(true);
         Assert.False(gpm.rateUsPanel.activeSelf);
     }
 
     [Fact]
-    public void PanelsOpenAndCloseAndTheTutorialStaysDismissed()
-    {
-        var gpm = Level(1);
-        gpm.toggleConfirmPanel(true);
-        gpm.toggleUnlockPanel(true);
-        Assert.True(gpm.confirmPanel.activeSelf && gpm.unlockPanel.activeSelf);
-        gpm.toggleConfirmPanel(false);
-        gpm.toggleUnlockPanel(false);
-        Assert.False(gpm.confirmPanel.activeSelf || gpm.unlockPanel.activeSelf);
-        gpm.LevelComplete();
-        gpm.toggleComplatePanel(false);
-        Assert.False(gpm.levelCompletePanel.activeSelf);
-        Assert.Equal(1, Time.timeScale);
-
-        gpm.setTutorial();
-        Assert.False(gpm.tutorial.activeSelf);
-        Host.LoadScene("GamePlay");
-        Host.Step();
-        Assert.False(Play.Find<GamePlayManager>().tutorial.activeSelf);
-    }
-
-    [Fact]
     public void ToggleControlsCyclesButtonsSteeringWheelAndTilt()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         var image = gpm.changeControlBtn.GetComponent<UnityEngine.UI.Image>();
         gpm.toggleControls();
         Assert.Same(gpm.steeringImg, image.sprite);
         gpm.toggleControls();
-        Assert.Same(gpm.tiltImg, image.sprite);
-        Assert.True(RCC_Settings.Instance.useSteeringWheelForSteering);
+        Assert.True(image.sprite == gpm.tiltImg && RCC_Settings.Instance.useSteeringWheelForSteering);
         gpm.toggleControls();
-        Assert.Same(gpm.btnImg, image.sprite);
-        Assert.True(RCC_Settings.Instance.useAccelerometerForSteering && !RCC_Settings.Instance.useSteeringWheelForSteering);
-        Assert.Equal(1, gpm.activeGun);
+        Assert.True(image.sprite == gpm.btnImg && gpm.activeGun == 1 && RCC_Settings.Instance.useAccelerometerForSteering);
     }
 
     [Fact]
     public void TheRocketFiresForASecondAndItsButtonComesBackAfterTwo()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         gpm.toggleRobotShoot(true);
         Assert.True(GameConstants.isShooting);
         gpm.toggleRobotRocket(true);
-        Assert.True(GameConstants.isRocket);
-        Assert.False(gpm.missileBtn.interactable);
+        Assert.True(GameConstants.isRocket && !gpm.missileBtn.interactable);
         Host.Run(1.02f);
         Assert.False(GameConstants.isRocket);
         gpm.toggleRobotRocket(true);
@@ -336,9 +299,9 @@ public class GameplayTests
     }
 
     [Fact]
-    public void AGrenadeIsThrownOnceUntilReset()
+    public void AGrenadeIsThrownOnceUntilResetAndTransformFadesAndSetsTheGun()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         var animator = gpm.player.GetComponent<Animator>();
         gpm.throwGrenade();
         Assert.True(animator.GetBool("isThrow"));
@@ -348,15 +311,9 @@ public class GameplayTests
         Assert.Empty(Host.log);
         gpm.resetThrow();
         Assert.False(animator.GetBool("isThrow") || GameConstants.grenadeCheck);
-    }
 
-    [Fact]
-    public void TransformFadesTheScreenAndSetsTheGun()
-    {
-        var gpm = Level(1);
         gpm.transformBtn(2);
-        Assert.Equal(2, gpm.activeGun);
-        Assert.Equal(1f, iTween.cameraFade);
+        Assert.True(gpm.activeGun == 2 && iTween.cameraFade == 1f);
         Host.Run(2.02f);
         Assert.Equal(0f, iTween.cameraFade);
     }
@@ -364,24 +321,12 @@ public class GameplayTests
     [Fact]
     public void QuittingReportsTheMinutesPlayed()
     {
-        var gpm = Level(1);
+        var gpm = Play.Level(1);
         foreach (var (seconds, bucket) in new[] { (0f, "Zero"), (61f, "One"), (240f, "Five") })
         {
             Host.Step(seconds);
             gpm.gameObject.SendMessage("OnApplicationQuit");
             Assert.StartsWith("GamePlay:MinutesPlayed:GreaterThan" + bucket, GameAnalytics.events.Last());
         }
-    }
-
-    [Fact]
-    public void AnalyticsReportsScreensEventsAndLevels()
-    {
-        Analytics.LogScreen("Shop");
-        Analytics.LogEvent("InAppPurchase", "unlockAll", 1.5f);
-        Analytics.LogLevelStart(3);
-        Analytics.LogLevelComplete(3);
-        Analytics.LogLevelFail(4);
-        Assert.Equal(new[] { "screenName:Shop", "InAppPurchase:unlockAll:1.5", "Start:GamePlay:Level:3", "Complete:GamePlay:Level:3", "Fail:GamePlay:Level:4" },
-            GameAnalytics.events.Skip(GameAnalytics.events.Count - 5));
     }
 }

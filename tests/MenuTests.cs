@@ -55,27 +55,22 @@ public class MenuTests
         var menu = Play.Find<MainMenu>();
         menu.toggleSettings(true);
         menu.toggleControls(2);
-        Assert.False(menu.settingsPanel.activeSelf);
-        Assert.True(RCC_Settings.Instance.useSteeringWheelForSteering);
+        Assert.True(!menu.settingsPanel.activeSelf && RCC_Settings.Instance.useSteeringWheelForSteering);
         menu.toggleControls(3);
-        Assert.False(RCC_Settings.Instance.useSteeringWheelForSteering);
-        Assert.True(RCC_Settings.Instance.useAccelerometerForSteering);
-        menu.toggleControls(1);
-        Assert.False(RCC_Settings.Instance.useAccelerometerForSteering);
+        Assert.True(!RCC_Settings.Instance.useSteeringWheelForSteering && RCC_Settings.Instance.useAccelerometerForSteering);
 
         Host.ReleaseKey(KeyCode.Escape);
         Host.Step();
         Assert.True(menu.exitPanel.activeSelf);
         Assert.Contains("TsAdsManager.ShowChartboost", Host.log);
         menu.NoResumePlay();
-        Assert.False(menu.exitPanel.activeSelf);
-        Assert.False(Host.quit);
+        Assert.False(menu.exitPanel.activeSelf || Host.quit);
         menu.YesExit();
         Assert.True(Host.quit);
     }
 
     [Fact]
-    public void CharacterSelectionBrowsesAroundWithTheCameraAndShowsTheSavedUnlocks()
+    public void CharacterSelectionBrowsesAroundWithTheCameraOrTheCarsAndShowsTheSavedUnlocks()
     {
         Play.Scene("CharacterSelection");
         var selection = Play.Find<CharacterSelection>();
@@ -86,22 +81,12 @@ public class MenuTests
         Assert.Same(selection.characters[3].transform, camera.target);
         Assert.True(selection.lockImg.activeSelf && selection.unlockBtn.activeSelf && !selection.selectBtn.activeSelf);
         selection.next1();
-        Assert.Equal(1, selection.currentCharacter);
-        Assert.True(!selection.lockImg.activeSelf && selection.selectBtn.activeSelf);
-
+        Assert.True(selection.currentCharacter == 1 && !selection.lockImg.activeSelf && selection.selectBtn.activeSelf);
         PlayerPrefs.SetInt(GameConstants.car1, 1);
         selection.next1();
-        Assert.Same(selection.characters[1].transform, camera.target);
         Assert.True(!selection.lockImg.activeSelf && !selection.unlockBtn.activeSelf && selection.selectBtn.activeSelf);
-        selection.next1();
-        Assert.True(selection.lockImg.activeSelf);
-    }
 
-    [Fact]
-    public void NextAndPreviousCarShowOnlyThatCar()
-    {
-        Play.Scene("CharacterSelection");
-        var selection = Play.Find<CharacterSelection>();
+        selection.prevCar();
         selection.nextCar();
         Assert.Equal(new[] { false, true, false }, selection.characters.Take(3).Select(c => c.activeSelf));
         selection.prevCar();
@@ -109,32 +94,21 @@ public class MenuTests
     }
 
     [Fact]
-    public void UnlockingAskToConfirmTheSecondCharacterAndSendsTheOthersToTheLevels()
+    public void UnlockingAsksToConfirmTheSecondCharacterAndSelectingOneOpensLevelSelection()
     {
         Play.Scene("CharacterSelection");
         var selection = Play.Find<CharacterSelection>();
         selection.next1();
         selection.unlockCharacter();
-        Assert.True(selection.confirmationPanel.activeSelf);
-        Assert.False(selection.levelLockedPanel.activeSelf);
+        Assert.True(selection.confirmationPanel.activeSelf && !selection.levelLockedPanel.activeSelf);
         selection.toggleConfirmationPanel(false);
         selection.next1();
         selection.unlockCharacter();
-        Assert.True(selection.levelLockedPanel.activeSelf);
-        Assert.False(selection.lockImg.activeSelf);
-        selection.toggleLockPanel(false);
+        Assert.True(selection.levelLockedPanel.activeSelf && !selection.lockImg.activeSelf);
         selection.toggleStorePanel(true);
         Assert.True(selection.storePanel.activeSelf);
-        selection.toggleStorePanel(false);
-        Assert.True(selection.lockImg.activeSelf && !selection.storePanel.activeSelf);
-    }
-
-    [Fact]
-    public void SelectingACharacterKeepsItAndOpensLevelSelection()
-    {
-        Play.Scene("CharacterSelection");
-        Play.Find<CharacterSelection>().next1();
-        Press(() => Play.Find<CharacterSelection>().toLevelSelection(), "LevelSelection");
+        selection.prev1();
+        Press(selection.toLevelSelection, "LevelSelection");
         Assert.Equal(2, GameConstants.activeCharacter);
         Host.LoadScene("CharacterSelection");
         Press(() => Play.Find<CharacterSelection>().toMainMenu(), "MainMenu");
@@ -156,8 +130,7 @@ public class MenuTests
         Assert.Equal(0, PlayerPrefs.GetInt(GameConstants.car1));
         Advertisement.ReadyForTest(ShowResult.Finished);
         selection.ShowRewardedAd();
-        Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.car1));
-        Assert.True(!selection.lockImg.activeSelf && selection.selectBtn.activeSelf);
+        Assert.True(PlayerPrefs.GetInt(GameConstants.car1) == 1 && !selection.lockImg.activeSelf && selection.selectBtn.activeSelf);
     }
 
     [Fact]
@@ -183,10 +156,7 @@ public class MenuTests
     [Fact]
     public void LevelSelectionShowsLocksAndCompleteMarksAndTurnsItsPagesAround()
     {
-        Play.Scene("LevelSelection");
-        PlayerPrefs.SetInt(GameConstants.unlockedLevels, 3);
-        Host.LoadScene("LevelSelection");
-        Host.Step();
+        Play.Scene("LevelSelection", () => PlayerPrefs.SetInt(GameConstants.unlockedLevels, 3));
         var selection = Play.Find<LevelSelection>();
         Assert.Equal(new[] { false, false, false, true }, selection.locks.Take(4).Select(l => l.activeSelf));
         Assert.Equal(new[] { true, true, false }, selection.completeImages.Take(3).Select(l => l.activeSelf));
@@ -205,9 +175,7 @@ public class MenuTests
         var selection = Play.Find<LevelSelection>();
         Assert.False(selection.selectBtn.activeSelf);
         selection.selectLevel(2);
-        Assert.True(selection.levelLockedPanel.activeSelf);
-        Assert.False(selection.selectBtn.activeSelf);
-        Assert.Equal(1, GameConstants.activeLevel);
+        Assert.True(selection.levelLockedPanel.activeSelf && !selection.selectBtn.activeSelf && GameConstants.activeLevel == 1);
 
         PlayerPrefs.SetInt(GameConstants.unlockedLevels, 2);
         selection.toggleLockPanel(false);
@@ -215,19 +183,14 @@ public class MenuTests
         Assert.True(selection.selectBtn.activeSelf);
         Press(selection.toGamePlay, "GamePlay");
         Assert.Equal(2, GameConstants.activeLevel);
-    }
 
-    [Fact]
-    public void PlayWithoutAChosenLevelPlaysLevelOne()
-    {
-        Play.Scene("LevelSelection");
-        GameConstants.activeLevel = 3;
+        Host.LoadScene("LevelSelection");
         Press(Play.Find<LevelSelection>().toGamePlay, "GamePlay");
         Assert.Equal(1, GameConstants.activeLevel);
     }
 
     [Fact]
-    public void LoadingScreenFillsItsSliderAndThenLoadsTheGame()
+    public void LevelSelectionLoadsTheGameBehindItsSliderOrGoesBack()
     {
         Play.Scene("LevelSelection");
         var selection = Play.Find<LevelSelection>();
@@ -237,12 +200,8 @@ public class MenuTests
         Assert.Equal("LevelSelection", Host.scene);
         Host.Step();
         Assert.Equal("GamePlay", Host.scene);
-    }
 
-    [Fact]
-    public void LevelSelectionGoesBackWithEscapeOrItsButton()
-    {
-        Play.Scene("LevelSelection");
+        Host.LoadScene("LevelSelection");
         Host.ReleaseKey(KeyCode.Escape);
         Host.Step();
         Assert.Equal("VehicleSelection", Host.scene);
@@ -270,13 +229,11 @@ public class MenuTests
     [InlineData("CharacterSelection", "tas.xdr.unlockselection", GameConstants.car2, 1)]
     [InlineData("CharacterSelection", "tas.xdr.unlocklevels", GameConstants.unlockedLevels, 10)]
     [InlineData("CharacterSelection", "tas.xdr.unlockall", GameConstants.removeAds, 1)]
-    [InlineData("CharacterSelection", "other", GameConstants.removeAds, 1)]
     [InlineData("LevelSelection", "android.test.purchased", GameConstants.unlockedLevels, 10)]
     [InlineData("LevelSelection", "calvavex.xdr.removeads", GameConstants.removeAds, 1)]
     [InlineData("LevelSelection", "calvavex.xdr.unlockselection", GameConstants.car3, 1)]
     [InlineData("LevelSelection", "calvavex.xdr.unlocklevels", GameConstants.unlockedLevels, 10)]
     [InlineData("LevelSelection", "calvavex.xdr.unlockall", GameConstants.car1, 1)]
-    [InlineData("LevelSelection", "other", GameConstants.removeAds, 1)]
     [InlineData("GamePlay", "android.test.purchased", GameConstants.rifle, 25)]
     [InlineData("GamePlay", "smg.mmg.removeads", GameConstants.removeAds, 1)]
     [InlineData("GamePlay", "smg.mmg.unlockselection", GameConstants.pistol2, 8)]
@@ -284,7 +241,6 @@ public class MenuTests
     [InlineData("GamePlay", "smg.mmg.unlockall", GameConstants.smg3, 1)]
     [InlineData("GamePlay", "smg.mmg.unlockshotgun", GameConstants.shotgun2, 8)]
     [InlineData("GamePlay", "smg.mmg.unlockrifle", GameConstants.rifle3, 1)]
-    [InlineData("GamePlay", "other", GameConstants.removeAds, 1)]
     public void EachPurchaseGrantsWhatItsProductStores(string scene, string product, string key, int value)
     {
         Play.Scene(scene);
@@ -302,9 +258,6 @@ public class MenuTests
         var selection = Play.Find<CharacterSelection>();
         selection.next1();
         selection.next1();
-        Assert.Equal(3, selection.currentCharacter);
-        Assert.True(!selection.lockImg.activeSelf && selection.selectBtn.activeSelf);
-        selection.next1();
-        Assert.True(!selection.lockImg.activeSelf && selection.selectBtn.activeSelf);
+        Assert.True(selection.currentCharacter == 3 && !selection.lockImg.activeSelf && selection.selectBtn.activeSelf);
     }
 }

@@ -21,6 +21,12 @@ static class Play
         Host.Run(0.1f);
     }
 
+    public static GamePlayManager Level(int level, System.Action before = null)
+    {
+        Scene("GamePlay", () => { GameConstants.activeLevel = level; before?.Invoke(); });
+        return Find<GamePlayManager>();
+    }
+
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
     public static GameObject Shot(string tag, GameObject target)
