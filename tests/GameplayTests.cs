@@ -54,6 +54,7 @@ public class GameplayTests
         Host.Step();
         Assert.True(missile == null && enemy != null && explosion.activeSelf);
         Play.Shot("missile", enemy);
+        Play.Shot("missile", enemy);
         Host.Run(3f);
         Assert.True(enemy == null && explosion == null);
         Assert.Equal(1, GameConstants.enemyDeadCount);
@@ -125,6 +126,7 @@ public class GameplayTests
         Play.Find<GamePlayManager>().GameOver();
         Assert.DoesNotContain("TsAdsManager.ShowChartboost", Host.log);
         Assert.Contains("TsAdsManager.ShowAdmobInterstitial", Host.log);
+        Assert.Equal(1, GameConstants.toggleAdCheck);
     }
 
     [Fact]
