@@ -107,7 +107,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public float mass = 1f;
         public Vector3 velocity;
 
         public void MoveRotation(Quaternion rot) => transform.rotation = rot;
@@ -117,7 +116,7 @@ namespace UnityEngine
         {
             Vector3 away = transform.position - explosionPosition;
             if (isKinematic || away.magnitude > explosionRadius) return;
-            velocity += away.normalized * (explosionForce * (1 - away.magnitude / explosionRadius) / mass * Time.fixedDeltaTime);
+            velocity += away.normalized * (explosionForce * (1 - away.magnitude / explosionRadius) * Time.fixedDeltaTime);
         }
     }
 

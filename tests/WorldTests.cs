@@ -278,12 +278,15 @@ public class WorldTests
         Play.Scene("Test");
         var arms = At("Arms", 0, 0);
         var animator = arms.AddComponent<Animator>();
-        arms.AddComponent<IKHandling>().IKTarget = At("Wheel", 1, 2).transform;
+        var right = arms.AddComponent<IKHandling>();
+        right.IKTarget = At("Wheel", 1, 2).transform;
+        right.IKWeight = 0.5f;
         arms.AddComponent<IKHandling2>().IKTarget = At("Gun", 3, 4).transform;
         Host.Step();
         arms.SendMessage("OnAnimatorIK");
         Near(new Vector3(1, 0, 2), animator.GetIKPosition(AvatarIKGoal.RightHand));
         Near(new Vector3(3, 0, 4), animator.GetIKPosition(AvatarIKGoal.LeftHand));
+        Assert.Equal(0.5f, animator.GetIKPositionWeight(AvatarIKGoal.RightHand));
     }
 
     [Fact]
