@@ -48,7 +48,7 @@ public class HomingMissile : MonoBehaviour
     {
         AudioSource.PlayClipAtPoint(missileClip, transform.position);
 
-        float distance = missileRange;
+        float distance = missileRange * missileRange;
         GameObject[] targets = GameObject.FindGameObjectsWithTag("Enemy");
         foreach(GameObject target in targets)
         {

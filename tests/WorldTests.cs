@@ -83,9 +83,9 @@ public class WorldTests
     public void AHomingMissileSteersToTheNearestEnemyInRangeAndExplodesOnIt()
     {
         Play.Scene("Test");
-        GameObject near = At("Near", 8, 0, "Enemy");
-        At("Further", 0, 9, "Enemy");
-        At("OutOfRange", 0, -11, "Enemy");
+        GameObject near = At("Near", 20, 0, "Enemy");
+        At("Further", 0, 30, "Enemy");
+        At("OutOfRange", 0, -101, "Enemy");
         var missile = Missile();
         Host.Step();
         Assert.Same(near.transform, missile.target);
@@ -109,7 +109,7 @@ public class WorldTests
     public void AMissileWithNoEnemyInRangeFliesOnAndExplodesAtTheFinish()
     {
         Play.Scene("Test");
-        At("Far", 0, 11, "Enemy");
+        At("Far", 0, 101, "Enemy");
         var missile = Missile();
         Host.Step();
         Assert.Same(missile.transform, missile.target);
