@@ -27,9 +27,10 @@ public class HomingMissile : MonoBehaviour
         {
             target = this.gameObject.transform;
 
-            var rot = Quaternion.LookRotation(target.position - transform.position);
+            var rot = Quaternion.LookRotation(transform.forward);
 
-            homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, rot, turn));
+            if (homingMissile != null)
+                homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, rot, turn));
             Destroy(this.gameObject, 10);
         }
         else
@@ -37,7 +38,7 @@ public class HomingMissile : MonoBehaviour
            
             homingMissile.velocity = transform.forward * missileVelocity;
 
-            var rot = Quaternion.LookRotation(target.position - transform.position);
+            var rot = Quaternion.LookRotation(target == transform ? transform.forward : target.position - transform.position);
 
             homingMissile.MoveRotation(Quaternion.RotateTowards(transform.rotation, rot, turn));
         }
@@ -64,6 +65,7 @@ public class HomingMissile : MonoBehaviour
 
     public IEnumerator OnCollisionEnter(Collision theCollision)
     {
+        if (missileMod == null) yield break;
 
         if (theCollision.gameObject.tag == "Enemy")
         {
