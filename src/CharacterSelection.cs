@@ -292,6 +292,7 @@ public class CharacterSelection : MonoBehaviour
         {
             currentCharacter = 1;
         }
+        characters[3].SetActive(currentCharacter == 4);
         switch (currentCharacter)
         {
             case 1:
@@ -379,6 +380,7 @@ public class CharacterSelection : MonoBehaviour
         {
             currentCharacter = characters.Length;
         }
+        characters[3].SetActive(currentCharacter == 4);
         switch (currentCharacter)
         {
             case 1:
