@@ -7,7 +7,7 @@ public static class Analytics{
 	}
 
 	public static void LogEvent(string eventCategory, string eventName, float value){
-		GameAnalyticsSDK.GameAnalytics.NewDesignEvent(eventCategory + ":" + eventName + ":" + value);
+		GameAnalyticsSDK.GameAnalytics.NewDesignEvent(eventCategory + ":" + eventName, value);
 	}
 
 	public static void LogLevelStart(int levelNo){

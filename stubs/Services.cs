@@ -46,6 +46,8 @@ namespace GameAnalyticsSDK
 
         public static void NewDesignEvent(string eventName) => events.Add(eventName);
 
+        public static void NewDesignEvent(string eventName, float eventValue) => events.Add(eventName + " = " + eventValue);
+
         public static void NewProgressionEvent(GAProgressionStatus progressionStatus, string progression01, string progression02, int score) =>
             events.Add(progressionStatus + ":" + progression01 + ":" + progression02 + ":" + score);
     }
