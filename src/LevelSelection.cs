@@ -170,9 +170,7 @@ public class LevelSelection : MonoBehaviour {
     public void selectLevel(int num) {
         btnSound.Play();
         btnPressed=true;
-        bool val=false;
-        val=checkIfLocked(num);
-        if (val) {
+        if (checkIfLocked(num)) {
             GameConstants.activeLevel=num;
             selectBtn.SetActive(true);
         } else {
